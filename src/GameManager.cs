@@ -254,15 +254,15 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// tier is 1 to 10. The progression lists are indexed tier - 1, but allSongs is indexed by
-    /// tier, so it needs eleven clips, with index 0 not used by this method.
+    /// tier is 1 to 10. The progression lists, allArtists and allSongs are all indexed tier - 1,
+    /// so allSongs holds ten clips, one per artist.
     /// </summary>
     public void ChangeMusic(int tier)
     {
         audioSource.PlayOneShot(transition);
         progressionBlocks[tier - 1].GetComponent<SpriteRenderer>().sprite = allArtists[tier -1];
         progressionTexts[tier - 1].gameObject.SetActive(true);
-        songPlaying = allSongs[tier];
+        songPlaying = allSongs[tier - 1];
         audioSource.clip = songPlaying;
         audioSource.Play();
         Debug.Log("SONG CHANGING! --- " + tier);
