@@ -10,7 +10,7 @@ using UnityEngine.UI;
 /// </summary>
 public class Scene
 {
-    public List<GameObject> objects = new List<GameObject>();
+    List<GameObject> objects = new List<GameObject>();
     public GameManager gm;
 
     public Scene()
@@ -81,7 +81,7 @@ public class Scene
         return o;
     }
 
-    public void Send(string message)
+    void Send(string message)
     {
         foreach (GameObject o in objects)
         {

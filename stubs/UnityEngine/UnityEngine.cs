@@ -59,7 +59,7 @@ namespace UnityEngine
         // Calls the method of that name, private ones too, on each component that has one.
         public void SendMessage(string methodName)
         {
-            foreach (Component component in components.ToList())
+            foreach (Component component in components)
             {
                 MethodInfo method = component.GetType().GetMethod(methodName,
                     BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
@@ -102,12 +102,12 @@ namespace UnityEngine
 
         public void Play()
         {
-            Debug.Log("Playing " + clip?.name);
+            Debug.Log("Playing " + clip.name);
         }
 
         public void PlayOneShot(AudioClip oneShot)
         {
-            Debug.Log("Playing once " + oneShot?.name);
+            Debug.Log("Playing once " + oneShot.name);
         }
     }
 
