@@ -245,10 +245,11 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        // Music only steps up; a lower maximum never switches back to an earlier song.
-        if (highestTileTier > highestCurrentTier)
+        // Music only steps up, one tier at a time so that no slot is skipped, and stops at tier 10,
+        // the last song, though a cascade can merge past it; a lower maximum never switches back.
+        while (highestTileTier > highestCurrentTier && highestCurrentTier < 10)
         {
-            highestCurrentTier = highestTileTier;
+            highestCurrentTier += 1;
             ChangeMusic(highestCurrentTier);
         }
     }

@@ -72,6 +72,12 @@ public class GameTests
         SetBoard(2, 2);
         scene.Type("d");
         Assert.Same(gm.allSongs[3], gm.audioSource.clip);
+
+        // Four tier-4 blocks in a row cascade to tier 6 in one turn; tier 5's slot still opens.
+        SetBoard(4, 4, 4, 4);
+        scene.Type("d");
+        Assert.Same(gm.allSongs[5], gm.audioSource.clip);
+        Assert.True(gm.progressionTexts[4].activeSelf);
     }
 
     [Fact]
@@ -87,10 +93,12 @@ public class GameTests
         Assert.Equal(1, gm.tileTier[0]);
     }
 
-    [Fact]
-    public void MergingTwoTierNineBlocksWins()
+    [Theory]
+    [InlineData(2)]
+    [InlineData(4)] // cascades on past tier 10 in the same turn
+    public void MergingTierNineBlocksWins(int blocks)
     {
-        SetBoard(9, 9);
+        SetBoard(Enumerable.Repeat(9, blocks).ToArray());
         scene.Type("d");
         Assert.Same(gm.allSongs[9], gm.audioSource.clip);
         Assert.True(Shown(gm.youWonText));
