@@ -223,8 +223,7 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts from slot 0 rather than zero, so the scan yields the true maximum even when the first
-    /// slot is empty.
+    /// Finds the highest tier on the board and steps the music up to it.
     /// </summary>
     public void CheckForMusicChange()
     {
